@@ -19,12 +19,13 @@ namespace VVVV.PluginInterfaces.V2
         public string Name, Category, Author, Tags, Help;
     }
 
-    // derives from OutputAttribute only to share its Name
-    public class InputAttribute : OutputAttribute
+    public class InputAttribute : Attribute
     {
-        public InputAttribute(string name) : base(name)
+        public InputAttribute(string name)
         {
+            Name = name;
         }
+        public string Name;
         public bool IsSingle, AsInt;
         public double DefaultValue, MinValue, MaxValue, StepSize;
     }
@@ -60,8 +61,14 @@ namespace VVVV.PluginInterfaces.V2
             get { return slices.Count; }
             set
             {
-                slices.RemoveRange(Math.Min(value, slices.Count), Math.Max(slices.Count - value, 0));
-                slices.AddRange(new T[Math.Max(value - slices.Count, 0)]);
+                if (value < slices.Count)
+                {
+                    slices.RemoveRange(value, slices.Count - value);
+                }
+                else
+                {
+                    slices.AddRange(new T[value - slices.Count]);
+                }
             }
         }
 
@@ -79,7 +86,7 @@ namespace VVVV.PluginInterfaces.V2
         {
             foreach (FieldInfo field in node.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
             {
-                string pin = field.GetCustomAttribute<OutputAttribute>()?.Name;
+                string pin = field.GetCustomAttribute<InputAttribute>()?.Name ?? field.GetCustomAttribute<OutputAttribute>()?.Name;
                 if (pin != null && pin.TrimEnd() == name)
                 {
                     Spread<T> spread = new Spread<T> { IsChanged = true };
