@@ -45,13 +45,11 @@ namespace VVVV.Nodes
                     {
                         for (int j = 0; j < pattern.Count; j++)
                         {
-                            Vector4D tmp = new Vector4D(points[i].x + pattern[j].x * points[i].w,
+                            arrOut.Add(new Vector4D(points[i].x + pattern[j].x * points[i].w,
                                 points[i].y + pattern[j].y * points[i].w,
                                 points[i].z + pattern[j].z * points[i].w,
-                                points[i].w * pattern[j].w);
-                            arrOut.Add(tmp);
-                            double rnd = random.NextDouble();
-                            if (rnd < probability)
+                                points[i].w * pattern[j].w));
+                            if (random.NextDouble() < probability)
                             {
                                 arrOutIsleaf.Add(false); //not a leaf - recursion
                             }
